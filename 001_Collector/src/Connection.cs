@@ -12,4 +12,8 @@ namespace Collector
     /// Connection Event Handler for v2.5.
     /// </summary>
     public delegate void ConnectionV25EventHandler(Object sender, ConnectionEventArgs e);
+
+    public class ConnectionEventArgs : EventArgs
+    {
+    }
 }
