@@ -28,7 +28,7 @@ namespace Collector
             System.Diagnostics.Trace.WriteLine("Thread ID: " + System.Threading.Thread.CurrentThread.ManagedThreadId + " | HomePage::Page_Loaded()");
             try
             {
-                string sCheck = Registry.GetValue("HKEY_CURRENT_USER\\Software\\IBM\\ASCMReporter", "VersionCheck", "True") as string;
+                string sCheck = Registry.GetValue("HKEY_CURRENT_USER\\Software\\IBM\\ASCMReporter", "VersionCheck", "True") as string ?? "True";
                 if (sCheck == "True")
                 {
                     WebClient wc = new WebClient();

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Collector.Tests
 {
-    /// <summary>A database made from one of the program's schema scripts in a new temporary folder.</summary>
+    /// <summary>A database made from one of the program's schema scripts, as the program makes it, in a new temporary folder.</summary>
     public sealed class TestDatabase : IDisposable
     {
         public readonly string Directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -13,17 +13,9 @@ namespace Collector.Tests
         public TestDatabase(string file, string script)
         {
             System.IO.Directory.CreateDirectory(Directory);
-            ConnectionString = @"Data Source=" + Directory + @"\" + file + ";Password=x;Persist Security Info=False";
-            using (SqlCeEngine engine = new SqlCeEngine(ConnectionString))
-                engine.CreateDatabase();
-            using (SqlCeConnection connection = Open())
-            {
-                foreach (string sql in File.ReadAllText(Path.Combine(AppContext.BaseDirectory, script)).Split(';'))
-                {
-                    if (sql.Trim().Length > 0)
-                        Execute(connection, sql);
-                }
-            }
+            DatabaseCreator.CreateIfMissing(Directory, file, script);
+            // Written as SqlCeWrapper writes it.
+            ConnectionString = @"Data Source=" + Directory + @"\" + file + ";Password=x;Persist Security Info=False;Max Database Size=4091";
         }
 
         public SqlCeConnection Open()
