@@ -208,6 +208,7 @@ namespace Collector
                     if (m_bComputerInitialized && m_bWMIInitialized)
                     {
                         GetWindowsPerformanceData(scopeMgmt);
+                        GetWindowsProcessData(scopeMgmt);
                     }
                     else
                     {        
@@ -336,6 +337,8 @@ namespace Collector
             // The network counters are summed over all interfaces here. The Get method has to sum
             // over the same set of instances, or the deltas mix different totals.
             m_bWin32PerfRawDataTcpipNetworkInterface    = InitWin32PerfRawDataTcpipNetworkInterface(scopeMgmt);
+            // Sets m_bWin32PerfRawDataPerfProcProcess itself, only when a process instance exists.
+            InitWin32PerfRawDataPerfProcProcess(scopeMgmt);
             m_bWMIInitialized                           = true;
         }
 
