@@ -91,6 +91,7 @@ namespace Collector
                 "Status", typeof(string),
                 "Selected", typeof(string))
             {
+                this.PrimaryKey = new DataColumn[] { this.Columns["ComputerName"] };
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new CT01_ComputerRow(builder); }
@@ -117,6 +118,7 @@ namespace Collector
                 "Status", typeof(string),
                 "Selected", typeof(string))
             {
+                this.PrimaryKey = new DataColumn[] { this.Columns["HostName"] };
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new CT02_HostRow(builder); }
@@ -150,6 +152,7 @@ namespace Collector
                 "status", typeof(string),
                 "selected", typeof(string))
             {
+                this.PrimaryKey = new DataColumn[] { this.Columns["ESXIHostName"] };
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new CT03_ESXIRow(builder); }

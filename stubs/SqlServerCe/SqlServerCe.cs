@@ -111,7 +111,7 @@ namespace System.Data.SqlServerCe
             return SqlCeException.Run(() => command.ExecuteReader(behavior));
         }
 
-        protected override DbParameter CreateDbParameter() { return command.CreateParameter(); }
+        protected override DbParameter CreateDbParameter() { return new SqlCeParameter(); }
 
         public override void Cancel() { command.Cancel(); }
 
@@ -123,6 +123,12 @@ namespace System.Data.SqlServerCe
                 command.Dispose();
             base.Dispose(disposing);
         }
+    }
+
+    /// <summary>Keeps SourceVersion, which SqliteParameter ignores, so UPDATE and DELETE can bind a row's original values.</summary>
+    public sealed class SqlCeParameter : SqliteParameter
+    {
+        public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
     }
 
     public sealed class SqlCeDataReader : IDisposable

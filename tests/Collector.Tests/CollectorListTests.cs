@@ -77,5 +77,41 @@ namespace Collector.Tests
             Assert.Equal("False", first.Selected);
             Assert.Equal(@"\\PC03", ((CollectorDataSet.CT01_ComputerRow)reloaded.Rows[1]).ComputerName);
         }
+
+        [Fact]
+        public void EsxiListRefusesARepeatedHostAndSavesARenamedOne()
+        {
+            CT03_ESXITableAdapter adapter = new CT03_ESXITableAdapter();
+            CollectorDataSet.CT03_ESXIDataTable table = adapter.GetData();
+            AddHost(table, "esx1");
+            AddHost(table, "esx,2");
+            Assert.Throws<ConstraintException>(() => AddHost(table, "esx1"));
+            adapter.Update(table);
+
+            table.Rows[0].Delete();
+            AddHost(table, "esx1");
+            ((CollectorDataSet.CT03_ESXIRow)table.Rows[1]).ESXIHostName = "esx 2";
+            adapter.Update(table);
+
+            CollectorDataSet.CT03_ESXIDataTable reloaded = new CT03_ESXITableAdapter().GetData();
+            Assert.Equal(2, reloaded.Rows.Count);
+            Assert.NotNull(reloaded.Rows.Find("esx1"));
+            Assert.NotNull(reloaded.Rows.Find("esx 2"));
+        }
+
+        // As ESXISelectionPage.AddHostToList adds a host.
+        static void AddHost(CollectorDataSet.CT03_ESXIDataTable table, string name)
+        {
+            DataRowView added = new DataView(table).AddNew();
+            CollectorDataSet.CT03_ESXIRow row = (CollectorDataSet.CT03_ESXIRow)added.Row;
+            row.ESXIHostName = name;
+            row.username = "root";
+            row.password = "pw";
+            row.vendor = "NotEntered";
+            row.model = "NotEntered";
+            row.status = "Ready";
+            row.selected = "True";
+            added.EndEdit();
+        }
     }
 }
