@@ -32,6 +32,7 @@ namespace Collector
         private DateTime end = System.DateTime.Now;
         private Hashtable m_htHVM;
         private string m_sTimeZone;
+        private string m_sTypedTimeZone;
         private long m_lCollectionID;
         public static Dictionary<String, String> m_dictTimeZones = new Dictionary<string, string>();
         public bool noContactTransferred = true;
@@ -82,7 +83,7 @@ namespace Collector
                 m_dictTimeZones.Add("FNT", "-2");
                 m_dictTimeZones.Add("GFT", "-3");
                 m_dictTimeZones.Add("GYT", "-4");
-                m_dictTimeZones.Add("GMT", "UTC");
+                m_dictTimeZones.Add("GMT", "+0");
                 m_dictTimeZones.Add("HAA", "-3");
                 m_dictTimeZones.Add("HAC", "-5");
                 m_dictTimeZones.Add("HADT", "-9");
@@ -117,11 +118,11 @@ namespace Collector
                 m_dictTimeZones.Add("SRT", "-3");
                 m_dictTimeZones.Add("UYST", "-2");
                 m_dictTimeZones.Add("UYT", "-3");
-                m_dictTimeZones.Add("UTC", "UTC");
+                m_dictTimeZones.Add("UTC", "+0");
                 m_dictTimeZones.Add("VET", "-4:30");
                 m_dictTimeZones.Add("WEDT", "+1");
                 m_dictTimeZones.Add("WEST", "+1");
-                m_dictTimeZones.Add("WET", "UTC");
+                m_dictTimeZones.Add("WET", "+0");
                 m_dictTimeZones.Add("GRNLNDST", "-3");
                 m_dictTimeZones.Add("GRNLNDDT", "-2");
             }
@@ -244,7 +245,7 @@ namespace Collector
         }
         private void GotTZ_TextChanged(object sender, TextChangedEventArgs e)
         {
-            m_sTimeZone = GotTZ.Text;
+            m_sTimeZone = m_sTypedTimeZone = GotTZ.Text;
         }
 
         private void GotDir_TextChanged(object sender, TextChangedEventArgs e)
@@ -720,7 +721,7 @@ namespace Collector
                                             {
                                                 cur_host.lpmode = spl[1].Trim(trimChars);
                                             }
-                                            else if (func.Substring(0, 17) == "Entitled Capacity")
+                                            else if (spl[0].Trim(trimChars) == "Entitled Capacity")
                                             {
                                                 cur_host.lpecap = spl[1].Trim(trimChars);
                                             }
@@ -744,7 +745,7 @@ namespace Collector
                                             {
                                                 cur_host.lpmincap = spl[1].Trim(trimChars);
                                             }
-                                            else if (func.Substring(0, 16) == "Maximum Capacity")
+                                            else if (spl[0].Trim(trimChars) == "Maximum Capacity")
                                             {
                                                 cur_host.lpmaxcap = spl[1].Trim(trimChars);
                                             }
@@ -994,11 +995,17 @@ namespace Collector
 
                                 //we got all of the lines in the section we need
                                 date = WorkDate(date);
-                                // If no ipcs line supplied a timezone, EST is used and stored.
+                                // If no ipcs line supplied a timezone, the one typed on the page is
+                                // used, else EST, and stored.
                                 if (cur_host.IstimezoneNull())
                                 {
-                                    AppendTextBox2("Current file is Linux, but no timezone was entered, defaulting to EST");
-                                    m_sTimeZone = cur_host.timezone = "EST";
+                                    m_sTimeZone = m_sTypedTimeZone;
+                                    if (String.IsNullOrEmpty(m_sTimeZone))
+                                    {
+                                        AppendTextBox2("Current file is Linux, but no timezone was entered, defaulting to EST");
+                                        m_sTimeZone = "EST";
+                                    }
+                                    cur_host.timezone = m_sTimeZone.Length > 5 ? m_sTimeZone.Substring(0, 5) : m_sTimeZone;
                                 }
                                 DateTime tmp;
                                 // If the text does not parse, the host and sample keep no
@@ -1114,10 +1121,10 @@ namespace Collector
                             }
                             else if (line_type == "CPU_ALL")
                             {
-                                // The CPU_ALL columns, in order from parts[2], are sys, user, wait
+                                // The CPU_ALL columns, in order from parts[2], are user, sys, wait
                                 // and idle.
-                                cur_sample.cpu_sys = float.Parse(subsec_type);//2
-                                cur_sample.cpu_user = float.Parse(parts[3]);//3
+                                cur_sample.cpu_user = float.Parse(subsec_type);//2
+                                cur_sample.cpu_sys = float.Parse(parts[3]);//3
                                 cur_sample.cpu_wio = float.Parse(parts[4]);//4
                                 cur_sample.cpu_idle = float.Parse(parts[5]);//5
                             }
