@@ -280,7 +280,8 @@ CREATE TABLE nmonHost (
     Vendor nvarchar(255),
     Model nvarchar(255),
     SMT nvarchar(255),
-    report bit
+    report bit,
+    PRIMARY KEY (ID, IP_ADDR)
 );
 
 CREATE TABLE nmonPerf (
@@ -305,7 +306,8 @@ CREATE TABLE nmonPerf (
     LPARvirtCPU nvarchar(255),
     LPARweight nvarchar(255),
     LPARpoolIdle real,
-    LPARpoolCPUs nvarchar(255)
+    LPARpoolCPUs nvarchar(255),
+    PRIMARY KEY (ID, IP_ADDR, timestamp)
 );
 
 CREATE TABLE Host (

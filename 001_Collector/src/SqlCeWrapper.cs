@@ -426,10 +426,12 @@ namespace Collector
                         }
                     }
 
+                    reader.Close();
                     return row;
                 }
                 else
                 {
+                    reader.Close();
                     return null;
                 }
             }

@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using System.Data.SqlServerCe;
+using Common;
 using Xunit;
 
 namespace Collector.Tests
@@ -66,6 +68,43 @@ namespace Collector.Tests
 
                 using (SqlCeConnection connection = database.Open())
                     Assert.Equal(1L, TestDatabase.Execute(connection, "SELECT COUNT(*) FROM Collection"));
+            }
+        }
+
+        // As SqlCeWrapper.InsertNewRow writes a row: its non-null columns, as parameters.
+        static void InsertNewRow(SqlCeConnection connection, DataRow row)
+        {
+            SqlCeCommand cmd = new SqlCeCommand();
+            cmd.Connection = connection;
+            string sColumns = "";
+            string sValues = "";
+            foreach (DataColumn column in row.Table.Columns)
+            {
+                if (row[column.ColumnName] != DBNull.Value)
+                {
+                    sColumns += (sColumns.Length == 0 ? "" : ", ") + column.ColumnName;
+                    sValues += (sValues.Length == 0 ? "" : ", ") + "@" + column.ColumnName;
+                    cmd.Parameters.AddWithValue("@" + column.ColumnName, row[column.ColumnName]);
+                }
+            }
+            cmd.CommandText = "INSERT INTO " + row.Table.TableName + " ( " + sColumns + " ) VALUES ( " + sValues + " )";
+            cmd.ExecuteNonQuery();
+        }
+
+        [Fact]
+        public void ReprocessedNmonSampleIsRefused()
+        {
+            using (TestDatabase database = new TestDatabase("Pecans.sdf", "Pecans.sql"))
+            using (SqlCeConnection connection = database.Open())
+            {
+                PecansDataSet.nmonPerfRow sample = new PecansDataSet().nmonPerf.NewnmonPerfRow();
+                sample.ID = 1;
+                sample.IP_ADDR = "10.0.0.5";
+                sample.timestamp = new DateTime(2026, 12, 13, 18, 15, 0);
+                sample.cpu_user = 12.5f;
+                InsertNewRow(connection, sample);
+
+                Assert.Throws<SqlCeException>(() => InsertNewRow(connection, sample));
             }
         }
     }
