@@ -71,12 +71,6 @@ namespace Collector
             this.Loaded += new RoutedEventHandler(BaseButton_Loaded);
             this.Unloaded += new RoutedEventHandler(BaseButton_Unloaded);
             this.Click += new RoutedEventHandler(BaseButton_Click);
-
-            // All three events are manual-reset and start unsignalled. The handlers in derived
-            // classes are expected to Reset their own event.
-            m_hEventKillThread = new EventWaitHandle(false, EventResetMode.ManualReset);
-            m_hEventInitialize = new EventWaitHandle(false, EventResetMode.ManualReset);
-            m_hEventGetStatistics = new EventWaitHandle(false, EventResetMode.ManualReset);
         }
 
         private void BaseButton_Loaded(object sender, RoutedEventArgs e)
@@ -84,7 +78,8 @@ namespace Collector
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | BaseButton::BaseButton_Loaded()");
             // Captures the plain caption once, so the status text appended later can always be
             // rebuilt from it.
-            m_sContent = this.Content.ToString();
+            if (m_sContent == null)
+                m_sContent = this.Content.ToString();
             StartThread();
         }
 
@@ -106,6 +101,13 @@ namespace Collector
         private void StartThread()
         {
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | BaseButton::StartThread()");
+            // Each worker gets its own events, as its Execute closes them on exit, so a button
+            // loaded again starts a worker on new ones. All three events are manual-reset and
+            // start unsignalled. The handlers in derived classes are expected to Reset their own
+            // event.
+            m_hEventKillThread = new EventWaitHandle(false, EventResetMode.ManualReset);
+            m_hEventInitialize = new EventWaitHandle(false, EventResetMode.ManualReset);
+            m_hEventGetStatistics = new EventWaitHandle(false, EventResetMode.ManualReset);
             m_worker = new ThreadStart(Execute);
             m_thread = new Thread(m_worker);
             if (m_thread != null)
@@ -177,10 +179,11 @@ namespace Collector
             }
 
             // The handles are closed on the worker thread only after the loop ends, so no handler
-            // can still be waiting on them.
-            m_hEventKillThread.Close();
-            m_hEventInitialize.Close();
-            m_hEventGetStatistics.Close();
+            // can still be waiting on them. They are this worker's own, not the fields, which a
+            // later StartThread may already have replaced.
+            handles[0].Close();
+            handles[1].Close();
+            handles[2].Close();
         }
 
         public virtual void EventInitialize()

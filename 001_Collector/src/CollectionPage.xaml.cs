@@ -28,8 +28,8 @@ namespace Collector
         private ThreadStart             m_worker;
         private Thread                  m_thread;
         /// <summary>
-        /// These handles are created once per page instance, but they are closed when the worker
-        /// exits. Loading the page again reuses the same closed handles.
+        /// These handles are created for each worker by StartThread and closed by that worker when
+        /// it exits, so loading the page again starts on new handles.
         /// </summary>
         public EventWaitHandle          m_hEventKillThread;
         public EventWaitHandle          m_hEventUpdateCollection;
@@ -62,14 +62,6 @@ namespace Collector
 
             /* Default behavior. */
             InitializeComponent();
-            
-            /* Register with the Navigating event of the Application object. */
-            Application.Current.Navigating += new NavigatingCancelEventHandler(OnNavigating);
-
-            /* Initialize the (global) EventWaitHandles. */
-            m_hEventKillThread          = new EventWaitHandle(false, EventResetMode.ManualReset);
-            m_hEventUpdateCollection    = new EventWaitHandle(false, EventResetMode.ManualReset);
-            m_hEventGetStatistics       = new EventWaitHandle(false, EventResetMode.ManualReset);
         }
 
         private void OnNavigating
@@ -80,7 +72,8 @@ namespace Collector
         {
             // The prompt appears only while collecting. Answering Yes lets navigation go ahead,
             // and Page_Unloaded then stops the collection. The handler is attached to the
-            // Application, so it sees every navigation in the app, not only those from this page.
+            // Application while the page is loaded, so it sees every navigation in the app in that
+            // time, not only those from this page.
             if (m_bCollect)
             {
                 if (MessageBox.Show
@@ -112,6 +105,9 @@ namespace Collector
         {
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | CollectionPage::Page_Loaded()");
 
+            /* Register with the Navigating event of the Application object. */
+            Application.Current.Navigating += new NavigatingCancelEventHandler(OnNavigating);
+
             InitializeWrapPanel();
             MessageTextBlock.Text = "";
 
@@ -139,11 +135,16 @@ namespace Collector
             // The kill event is only signaled here. The worker exits on its next wake-up, within
             // about 200 ms, and closes the handles itself.
             StopThread();
+
+            Application.Current.Navigating -= new NavigatingCancelEventHandler(OnNavigating);
         }
 
         private void InitializeWrapPanel()
         {
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | CollectionPage::InitializeWrapPanel()");
+
+            // A page loaded again drops the buttons of its last load before adding them anew.
+            CollectionWrapPanel.Children.Clear();
 
             try
             {
@@ -328,6 +329,11 @@ namespace Collector
         {
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | BaseButton::StartThread()");
 
+            /* Initialize this worker's EventWaitHandles. */
+            m_hEventKillThread          = new EventWaitHandle(false, EventResetMode.ManualReset);
+            m_hEventUpdateCollection    = new EventWaitHandle(false, EventResetMode.ManualReset);
+            m_hEventGetStatistics       = new EventWaitHandle(false, EventResetMode.ManualReset);
+
             m_worker                    =   new ThreadStart(Execute);
             m_thread                    =   new Thread(m_worker);
             if (m_thread != null)
@@ -444,11 +450,11 @@ namespace Collector
                 }
             }
 
-            // The handles are closed only after the loop has stopped waiting on them. After this
-            // point, the timer, or a later Set from StopThread, would be touching closed handles.
-            m_hEventKillThread.Close();
-            m_hEventUpdateCollection.Close();
-            m_hEventGetStatistics.Close();
+            // The handles are closed only after the loop has stopped waiting on them. They are
+            // this worker's own; a later load has given the fields new ones.
+            thisWaitHandles[0].Close();
+            thisWaitHandles[1].Close();
+            thisWaitHandles[2].Close();
         }
 
         /// <summary>
@@ -533,6 +539,9 @@ namespace Collector
             {
                 m_sLastError = "CreateCollectionRecord() - " + exception.Message;
                 LogLastError();
+
+                // Rethrows so StartCollection's catch stops the run, as GetCollectionID does.
+                throw exception;
             }
         }
 

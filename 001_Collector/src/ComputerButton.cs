@@ -690,7 +690,7 @@ namespace Collector
                                                 drComputer.OSType = "MiNT";
                                                 break;
                                             case 53:
-                                                drComputer.OSType = "MiNT";
+                                                drComputer.OSType = "BeOS";
                                                 break;
                                             case 54:
                                                 drComputer.OSType = "HP MPE";
@@ -1528,7 +1528,7 @@ namespace Collector
                                                 drLogicalDisk.MediaType         = "5 1/4-Inch Floppy Disk - 640 KB - 512 bytes/sector";
                                                 break;
                                             case 16:
-                                                drLogicalDisk.MediaType         = "5 1/4-Inch Floppy Disk - 640 KB - 512 bytes/sector";
+                                                drLogicalDisk.MediaType         = "5 1/4-Inch Floppy Disk - 720 KB - 512 bytes/sector";
                                                 break;
                                             case 17:
                                                 drLogicalDisk.MediaType         = "3 1/2-Inch Floppy Disk - 1.2 MB - 512 bytes/sector";
@@ -2362,8 +2362,7 @@ namespace Collector
 
         /// <summary>
         /// Takes the network baselines by adding up every Win32_PerfRawData_Tcpip_NetworkInterface
-        /// instance. The sums start from whatever the fields hold, so they are only correct after
-        /// EventInitialize has zeroed them.
+        /// instance. The sums start from zero, so a rerun after an unreachable poll starts anew.
         /// </summary>
         private bool InitWin32PerfRawDataTcpipNetworkInterface(ManagementScope scopeMgmt)
         {
@@ -2386,6 +2385,8 @@ namespace Collector
                         {
                             if (mgmtObjects != null)
                             {
+                                m_ulNetBytesTotalPerSec = m_ulNetBytesSentPerSec = m_ulNetBytesReceivedPerSec = 0;
+                                m_ulNetPacketsTotalPerSec = m_ulNetPacketsSentPerSec = m_ulNetPacketsReceivedPerSec = 0;
                                 foreach (ManagementObject mgmtObject in mgmtObjects)
                                 {
                                     // Sum all network interface data

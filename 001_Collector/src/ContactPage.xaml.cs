@@ -144,15 +144,30 @@ namespace Collector
             return true;
         }
 
-        private void UpdateContactsTable()
+        private bool UpdateContactsTable()
         {
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId +
                 " | ContactPage::UpdateContactsTable()");
 
-            if (contactTableAdapter != null)
+            try
             {
-                // Update writes only this row, and only if its RowState is Added or Modified.
-                contactTableAdapter.Update((CollectorDataSet.CT00_ContactRow)DataContext);
+                if (contactTableAdapter != null)
+                {
+                    // Update writes only this row, and only if its RowState is Added or Modified.
+                    contactTableAdapter.Update((CollectorDataSet.CT00_ContactRow)DataContext);
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                // The page stays open with the entries, so the user can try again.
+                MessageBox.Show(ex.Message.ToString(),
+                                "Update Contact Information",
+                                MessageBoxButton.OK,
+                                MessageBoxImage.Error,
+                                MessageBoxResult.OK,
+                                MessageBoxOptions.DefaultDesktopOnly);
+                return false;
             }
         }
 
@@ -171,13 +186,10 @@ namespace Collector
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId +
                 " | ContactPage::NextButton_Click()");
 
-            // Validate input.
-            if (ValidateEntries())
+            // Validate input. Saving must happen before navigating, because leaving the page
+            // raises Unloaded, which closes the connection and disposes the adapter.
+            if (ValidateEntries() && UpdateContactsTable())
             {
-                // Saving must happen before navigating, because leaving the page raises Unloaded,
-                // which closes the connection and disposes the adapter.
-                UpdateContactsTable();
-
                 // Navigate to SelectionPage.
                 NavigationService ns = NavigationService.GetNavigationService(this);
                 ns.Navigate(new Uri("SelectionPage.xaml", UriKind.RelativeOrAbsolute));

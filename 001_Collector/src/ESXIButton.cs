@@ -32,6 +32,9 @@ namespace Collector
         private VimApi.ManagedObjectReference perfMgr;
         private VimApi.ManagedObjectReference hostmor;
         private ESXIConnect gc;
+        // Each button keeps its own host and performance values.
+        private hostColumns hostRow;
+        private perfColumns perfRow;
 
         public string sHostName
         {
@@ -64,38 +67,38 @@ namespace Collector
         }
 
         // Create a struct for each columns needed for the host table
-        private struct hostRow
+        private struct hostColumns
         {
-            public static string CPUModel;
-            public static string VMmodel;
-            public static string Vendor;
-            public static string apiType;
-            public static Int64 MemSize;
-            public static double CpuMhz;
-            public static short NumCores;
-            public static short NumThreads;
-            public static string HostName;
-            public static int Port;
-            public static int NumHBAs;
-            public static int NumNICs;
-            public static short NumOSPkgs;
-            public static string TZName;
-            public static int TZOffSet;
+            public string CPUModel;
+            public string VMmodel;
+            public string Vendor;
+            public string apiType;
+            public Int64 MemSize;
+            public double CpuMhz;
+            public short NumCores;
+            public short NumThreads;
+            public string HostName;
+            public int Port;
+            public int NumHBAs;
+            public int NumNICs;
+            public short NumOSPkgs;
+            public string TZName;
+            public int TZOffSet;
         };
 
         // Create a struct for each columns needed for the performance table
-        private struct perfRow
+        private struct perfColumns
         {
-            public static DateTime timestamp;
-            public static double cpuUsagePCT;
-            public static double memUsagePCT;
-            public static double dataRecvKBS;
-            public static double dataTransKBS;
-            public static double memOswapKBPS;
-            public static double memIswapKBPS;
-            public static double dskRateKBPS;
-            public static double dskReadPS;
-            public static double dskWritPS;
+            public DateTime timestamp;
+            public double cpuUsagePCT;
+            public double memUsagePCT;
+            public double dataRecvKBS;
+            public double dataTransKBS;
+            public double memOswapKBPS;
+            public double memIswapKBPS;
+            public double dskRateKBPS;
+            public double dskReadPS;
+            public double dskWritPS;
         };
 
         // Create span of time for the performance data
@@ -141,7 +144,7 @@ namespace Collector
             // The seconds are dropped so every sample in one minute gets the same key, e.g.
             // 14:37:52 is stored as 14:37:00. A second insert in the same minute raises the
             // ConstraintException handled further down.
-            perfRow.timestamp = new DateTime(dtNow.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, 0);
+            perfRow.timestamp = new DateTime(dtNow.Year, dtNow.Month, dtNow.Day, dtNow.Hour, dtNow.Minute, 0);
 
             if (PingHost(m_sHostName))
             {
@@ -189,223 +192,229 @@ namespace Collector
 
             if (gc.cb.connect())
             {
-                // GET IP AND CONNECTION INFORMATION
-                IPAddress[] ipAddress = Dns.GetHostAddresses(m_sHostName);
-                foreach (IPAddress ipItem in ipAddress)
+                // The session is closed on every way out, so a failed pass leaves none open.
+                try
                 {
-                    m_sIpAddr = ipItem.ToString();
-                    // Picks the first address containing a dot, which prefers IPv4. If none has
-                    // one, the last address in the list is kept.
-                    if (m_sIpAddr.Contains('.'))
-                        break;
-                }
-
-                service = this.gc.cb.getConnection()._service;
-                sic = this.gc.cb.getConnection()._sic;
-
-                //get data from the HostSystem such as its name, which is either the IP, or hostname
-                perfMgr = sic.perfManager;
-                string hostname = null;
-                // Takes the first HostSystem under the root. A connection to a single host exposes
-                // one.
-                hostmor = this.gc.cb.getServiceUtil().GetFirstDecendentMoRef(null, "HostSystem");
-                if (hostmor == null)
-                {
-                    m_sLastError = "In GetESXIData, ESXIHost " + hostname + " not found";
-                    LogLastError();
-                    return false;
-                }
-
-                // Only get host data if on first pass
-                if (m_bFirstPass)
-                {
-                    int read = 15;
-                    string[] props = new string[read];
-                    props[0] = "hardware.systemInfo.vendor";
-                    props[1] = "config.product.apiType";
-                    props[2] = "summary.config.name";
-                    props[3] = "summary.config.port";
-                    props[4] = "summary.hardware.cpuMhz";
-                    props[5] = "summary.hardware.cpuModel";
-                    props[6] = "summary.hardware.memorySize";
-                    props[7] = "summary.hardware.model";
-                    props[8] = "summary.hardware.numCpuCores";
-                    props[9] = "summary.hardware.numCpuPkgs";
-                    props[10] = "summary.hardware.numCpuThreads";
-                    props[11] = "summary.hardware.numHBAs";
-                    props[12] = "summary.hardware.numNics";
-                    props[13] = "config.dateTimeInfo.timeZone.description";
-                    props[14] = "config.dateTimeInfo.timeZone.gmtOffset";
-                    for (int i = 0; i < read; i++)
+                    // GET IP AND CONNECTION INFORMATION
+                    IPAddress[] ipAddress = Dns.GetHostAddresses(m_sHostName);
+                    foreach (IPAddress ipItem in ipAddress)
                     {
-                        try
-                        {
-                            // Each property is fetched on its own so a failure can be reported
-                            // with its index. Any failure abandons the whole first pass.
-                            VimApi.ObjectContent[] hostps = this.gc.cb.getServiceUtil().GetObjectProperties(null, hostmor, new string[] { props[i] });
-                            VimApi.ObjectContent p = hostps[0];
-                            VimApi.DynamicProperty[] dps = p.propSet;
-                            // The property names are tested by suffix, so order matters. For
-                            // example, "summary.config.name" only reaches the "name" test because
-                            // no earlier suffix matches it, and the plain "model" test comes last.
-                            if (dps[0].name.EndsWith("cpuModel"))
-                            {
-                                hostRow.CPUModel = (string)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("vendor"))
-                            {
-                                hostRow.Vendor = (string)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("memorySize"))
-                            {
-                                hostRow.MemSize = (Int64)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("cpuMhz"))
-                            {
-                                // cpuMhz arrives boxed as int, so it is unboxed as int before
-                                // widening to double. Unboxing directly to double would throw.
-                                hostRow.CpuMhz = (int)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("numCpuCores"))
-                            {
-                                hostRow.NumCores = (short)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("numCpuThreads"))
-                            {
-                                hostRow.NumThreads = (short)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("name"))
-                            {
-                                hostRow.HostName = (string)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("port"))
-                            {
-                                hostRow.Port = (int)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("numHBAs"))
-                            {
-                                hostRow.NumHBAs = (int)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("numNics"))
-                            {
-                                hostRow.NumNICs = (int)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("numCpuPkgs"))
-                            {
-                                hostRow.NumOSPkgs = (short)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("description"))
-                            {
-                                hostRow.TZName = (string)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("gmtOffset"))
-                            {
-                                hostRow.TZOffSet = (int)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("apiType"))
-                            {
-                                hostRow.apiType = (string)dps[0].val;
-                            }
-                            else if (dps[0].name.EndsWith("model"))
-                            {
-                                hostRow.VMmodel = (string)dps[0].val;
-                            }
-                        }
-                        catch (Exception ex)
-                        {
-                            m_sLastError = " ESXIHost Properties exception at item " + i + ", " + ex.Message;
-                            LogLastError();
-                            return false;
-                        }
-                    }
-                    // The values entered for vendor and model are used only when the host reports
-                    // none. "NotEntered" marks an empty entry.
-                    if (hostRow.Vendor == null && m_sVendor != "NotEntered" && m_sVendor != null)
-                    {
-                        hostRow.Vendor = m_sVendor;
+                        m_sIpAddr = ipItem.ToString();
+                        // Picks the first address containing a dot, which prefers IPv4. If none has
+                        // one, the last address in the list is kept.
+                        if (m_sIpAddr.Contains('.'))
+                            break;
                     }
 
-                    if (hostRow.VMmodel == null && m_sModel != "NotEntered" && m_sModel != null)
-                    {
-                        hostRow.VMmodel = m_sModel;
-                    }
-                    // Total host capacity in MHz used to scale CPU usage. For example, 8 cores ×
-                    // 2500 MHz = 20000.
-                    totalMhz = (hostRow.NumCores * hostRow.CpuMhz);
+                    service = this.gc.cb.getConnection()._service;
+                    sic = this.gc.cb.getConnection()._sic;
 
-                    try
+                    //get data from the HostSystem such as its name, which is either the IP, or hostname
+                    perfMgr = sic.perfManager;
+                    string hostname = null;
+                    // Takes the first HostSystem under the root. A connection to a single host exposes
+                    // one.
+                    hostmor = this.gc.cb.getServiceUtil().GetFirstDecendentMoRef(null, "HostSystem");
+                    if (hostmor == null)
                     {
-                        Common.PecansDataSet.esxiHostRow dr = SqlCeWrapper.NewesxiHostRow();
-                        dr.ID = m_lCollectionID;
-                        dr.IP_ADDR = m_sIpAddr;
-                        dr.CPUModel = hostRow.CPUModel;
-                        dr.VMmodel = hostRow.VMmodel;
-                        dr.Vendor = hostRow.Vendor;
-                        dr.apiType = hostRow.apiType;
-                        dr.MemSize = hostRow.MemSize;
-                        dr.CPUMhz = hostRow.CpuMhz;
-                        dr.NumCores = hostRow.NumCores;
-                        dr.NumThreads = hostRow.NumThreads;
-                        dr.HostName = hostRow.HostName;
-                        dr.Port = hostRow.Port;
-                        dr.NumHBAs = hostRow.NumHBAs;
-                        dr.NumNICs = hostRow.NumNICs;
-                        dr.NumOSPkgs = hostRow.NumOSPkgs;
-                        dr.TZName = hostRow.TZName;
-                        dr.TZOffset = hostRow.TZOffSet;
-                        dr.report = true;
-                        SqlCeWrapper.InsertNewRow(dr);
-                    }
-                    catch (SqlCeException)
-                    {
-                        m_sLastError = "Error inserting into ESXi Host table ";
+                        m_sLastError = "In GetESXIData, ESXIHost " + hostname + " not found";
                         LogLastError();
                         return false;
                     }
 
-                    // Cleared only after the host row is stored, so a failed insert retries the
-                    // host details on the next pass.
-                    m_bFirstPass = false;
+                    // Only get host data if on first pass
+                    if (m_bFirstPass)
+                    {
+                        int read = 15;
+                        string[] props = new string[read];
+                        props[0] = "hardware.systemInfo.vendor";
+                        props[1] = "config.product.apiType";
+                        props[2] = "summary.config.name";
+                        props[3] = "summary.config.port";
+                        props[4] = "summary.hardware.cpuMhz";
+                        props[5] = "summary.hardware.cpuModel";
+                        props[6] = "summary.hardware.memorySize";
+                        props[7] = "summary.hardware.model";
+                        props[8] = "summary.hardware.numCpuCores";
+                        props[9] = "summary.hardware.numCpuPkgs";
+                        props[10] = "summary.hardware.numCpuThreads";
+                        props[11] = "summary.hardware.numHBAs";
+                        props[12] = "summary.hardware.numNics";
+                        props[13] = "config.dateTimeInfo.timeZone.description";
+                        props[14] = "config.dateTimeInfo.timeZone.gmtOffset";
+                        for (int i = 0; i < read; i++)
+                        {
+                            try
+                            {
+                                // Each property is fetched on its own so a failure can be reported
+                                // with its index. Any failure abandons the whole first pass.
+                                VimApi.ObjectContent[] hostps = this.gc.cb.getServiceUtil().GetObjectProperties(null, hostmor, new string[] { props[i] });
+                                VimApi.ObjectContent p = hostps[0];
+                                VimApi.DynamicProperty[] dps = p.propSet;
+                                // The property names are tested by suffix, so order matters. For
+                                // example, "summary.config.name" only reaches the "name" test because
+                                // no earlier suffix matches it, and the plain "model" test comes last.
+                                if (dps[0].name.EndsWith("cpuModel"))
+                                {
+                                    hostRow.CPUModel = (string)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("vendor"))
+                                {
+                                    hostRow.Vendor = (string)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("memorySize"))
+                                {
+                                    hostRow.MemSize = (Int64)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("cpuMhz"))
+                                {
+                                    // cpuMhz arrives boxed as int, so it is unboxed as int before
+                                    // widening to double. Unboxing directly to double would throw.
+                                    hostRow.CpuMhz = (int)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("numCpuCores"))
+                                {
+                                    hostRow.NumCores = (short)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("numCpuThreads"))
+                                {
+                                    hostRow.NumThreads = (short)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("name"))
+                                {
+                                    hostRow.HostName = (string)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("port"))
+                                {
+                                    hostRow.Port = (int)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("numHBAs"))
+                                {
+                                    hostRow.NumHBAs = (int)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("numNics"))
+                                {
+                                    hostRow.NumNICs = (int)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("numCpuPkgs"))
+                                {
+                                    hostRow.NumOSPkgs = (short)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("description"))
+                                {
+                                    hostRow.TZName = (string)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("gmtOffset"))
+                                {
+                                    hostRow.TZOffSet = (int)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("apiType"))
+                                {
+                                    hostRow.apiType = (string)dps[0].val;
+                                }
+                                else if (dps[0].name.EndsWith("model"))
+                                {
+                                    hostRow.VMmodel = (string)dps[0].val;
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                m_sLastError = " ESXIHost Properties exception at item " + i + ", " + ex.Message;
+                                LogLastError();
+                                return false;
+                            }
+                        }
+                        // The values entered for vendor and model are used only when the host reports
+                        // none. "NotEntered" marks an empty entry.
+                        if (hostRow.Vendor == null && m_sVendor != "NotEntered" && m_sVendor != null)
+                        {
+                            hostRow.Vendor = m_sVendor;
+                        }
+
+                        if (hostRow.VMmodel == null && m_sModel != "NotEntered" && m_sModel != null)
+                        {
+                            hostRow.VMmodel = m_sModel;
+                        }
+                        // Total host capacity in MHz used to scale CPU usage. For example, 8 cores ×
+                        // 2500 MHz = 20000.
+                        totalMhz = (hostRow.NumCores * hostRow.CpuMhz);
+
+                        try
+                        {
+                            Common.PecansDataSet.esxiHostRow dr = SqlCeWrapper.NewesxiHostRow();
+                            dr.ID = m_lCollectionID;
+                            dr.IP_ADDR = m_sIpAddr;
+                            dr.CPUModel = hostRow.CPUModel;
+                            dr.VMmodel = hostRow.VMmodel;
+                            dr.Vendor = hostRow.Vendor;
+                            dr.apiType = hostRow.apiType;
+                            dr.MemSize = hostRow.MemSize;
+                            dr.CPUMhz = hostRow.CpuMhz;
+                            dr.NumCores = hostRow.NumCores;
+                            dr.NumThreads = hostRow.NumThreads;
+                            dr.HostName = hostRow.HostName;
+                            dr.Port = hostRow.Port;
+                            dr.NumHBAs = hostRow.NumHBAs;
+                            dr.NumNICs = hostRow.NumNICs;
+                            dr.NumOSPkgs = hostRow.NumOSPkgs;
+                            dr.TZName = hostRow.TZName;
+                            dr.TZOffset = hostRow.TZOffSet;
+                            dr.report = true;
+                            SqlCeWrapper.InsertNewRow(dr);
+                        }
+                        catch (SqlCeException)
+                        {
+                            m_sLastError = "Error inserting into ESXi Host table ";
+                            LogLastError();
+                            return false;
+                        }
+
+                        // Cleared only after the host row is stored, so a failed insert retries the
+                        // host details on the next pass.
+                        m_bFirstPass = false;
+                    }
+
+                    getPerf();
+
+                    // FILL OUT PERFORMANCE ROW
+                    try
+                    {
+                        Common.PecansDataSet.esxiPerfRow dr = SqlCeWrapper.NewesxiPerfRow();
+                        dr.ID = m_lCollectionID;
+                        dr.IP_ADDR = m_sIpAddr;
+                        dr.timestamp = perfRow.timestamp;
+                        dr.PctCPU = perfRow.cpuUsagePCT;
+                        dr.PctMem = perfRow.memUsagePCT;
+                        dr.RateRecvKBS = perfRow.dataRecvKBS;
+                        dr.RateTranKBS = perfRow.dataTransKBS;
+                        dr.RateMemSwapOut = perfRow.memOswapKBPS;
+                        dr.RateMemSwapIn = perfRow.memIswapKBPS;
+                        dr.RateDiskIO = perfRow.dskRateKBPS;
+                        dr.RateDiskRd = perfRow.dskReadPS;
+                        dr.RateDiskWrt = perfRow.dskWritPS;
+                        SqlCeWrapper.InsertNewRow(dr);
+                    }
+                    catch (SqlCeException)
+                    {
+                        m_sLastError = "Error inserting into ESXI performance table ";
+                        LogLastError();
+                        return false;
+                    }
+                    catch (System.Data.ConstraintException ex)
+                    {
+                        // A row for this minute already exists. The insert is skipped but collection
+                        // still counts as successful.
+                        m_sLastError = "Timestamp did not change" + ex.Message;
+                        LogLastError();
+                    }
+
+                    return true;
                 }
-
-                getPerf();
-
-                // FILL OUT PERFORMANCE ROW
-                try
+                finally
                 {
-                    Common.PecansDataSet.esxiPerfRow dr = SqlCeWrapper.NewesxiPerfRow();
-                    dr.ID = m_lCollectionID;
-                    dr.IP_ADDR = m_sIpAddr;
-                    dr.timestamp = perfRow.timestamp;
-                    dr.PctCPU = perfRow.cpuUsagePCT;
-                    dr.PctMem = perfRow.memUsagePCT;
-                    dr.RateRecvKBS = perfRow.dataRecvKBS;
-                    dr.RateTranKBS = perfRow.dataTransKBS;
-                    dr.RateMemSwapOut = perfRow.memOswapKBPS;
-                    dr.RateMemSwapIn = perfRow.memIswapKBPS;
-                    dr.RateDiskIO = perfRow.dskRateKBPS;
-                    dr.RateDiskRd = perfRow.dskReadPS;
-                    dr.RateDiskWrt = perfRow.dskWritPS;
-                    SqlCeWrapper.InsertNewRow(dr);
+                    //disconnect from the host
+                    gc.cb.disConnect();
                 }
-                catch (SqlCeException)
-                {
-                    m_sLastError = "Error inserting into ESXI performance table ";
-                    LogLastError();
-                    return false;
-                }
-                catch (System.Data.ConstraintException ex)
-                {
-                    // A row for this minute already exists. The insert is skipped but collection
-                    // still counts as successful.
-                    m_sLastError = "Timestamp did not change" + ex.Message;
-                    LogLastError();
-                }
-
-                //disconnect from the host
-                gc.cb.disConnect();
-
-                return true;
             }
             return false;
         }

@@ -335,42 +335,46 @@ namespace Collector
             {
                 try
                 {
-                    TextReader tr = new StreamReader(ofd.FileName);
-                    string line = "";
-                    while ((line = tr.ReadLine()) != null)
+                    using (TextReader tr = new StreamReader(ofd.FileName))
                     {
-                        if (line != "")
+                        // The list is replaced only once the chosen file is open.
+                        ClearHostList();
+                        string line = "";
+                        while ((line = tr.ReadLine()) != null)
                         {
-                            string[] parts = line.Split(',');
-                            if (parts.Length == 5)
+                            if (line != "")
                             {
-                                if (TestESXIConnection(parts[0], parts[1], parts[2]))
+                                string[] parts = line.Split(',');
+                                if (parts.Length == 5)
                                 {
-                                    AddHostToList(parts[0], parts[1], parts[2], parts[3], parts[4], "Ready", "True");
+                                    if (TestESXIConnection(parts[0], parts[1], parts[2]))
+                                    {
+                                        AddHostToList(parts[0], parts[1], parts[2], parts[3], parts[4], "Ready", "True");
+                                    }
+                                    else
+                                    {
+                                        AddHostToList(parts[0], parts[1], parts[2], parts[3], parts[4], m_sLastError, "False");
+                                    }
+                                }
+                                else if (parts.Length == 3)
+                                {
+                                    if (TestESXIConnection(parts[0], parts[1], parts[2]))
+                                    {
+                                        AddHostToList(parts[0], parts[1], parts[2], "NotEntered", "NotEntered", "Ready", "True");
+                                    }
+                                    else
+                                    {
+                                        AddHostToList(parts[0], parts[1], parts[2], "NotEntered", "NotEntered", m_sLastError, "False");
+                                    }
                                 }
                                 else
                                 {
-                                    AddHostToList(parts[0], parts[1], parts[2], parts[3], parts[4], m_sLastError, "False");
+                                    MessageBox.Show("Must Enter ID and Password With Host Name!", "Import Server List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
                                 }
-                            }
-                            else if (parts.Length == 3)
-                            {
-                                if (TestESXIConnection(parts[0], parts[1], parts[2]))
-                                {
-                                    AddHostToList(parts[0], parts[1], parts[2], "NotEntered", "NotEntered", "Ready", "True");
-                                }
-                                else
-                                {
-                                    AddHostToList(parts[0], parts[1], parts[2], "NotEntered", "NotEntered", m_sLastError, "False");
-                                }
-                            }
-                            else
-                            {
-                                MessageBox.Show("Must Enter ID and Password With Host Name!", "Import Server List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
                             }
                         }
+                        tr.Close();
                     }
-                    tr.Close();
                 }
                 catch (Exception e)
                 {
@@ -397,25 +401,29 @@ namespace Collector
             {
                 try
                 {
-                    TextWriter tw = new StreamWriter(sfd.FileName);
-                    DataView dataView = new DataView((CollectorDataSet.CT03_ESXIDataTable)ESXIListView.DataContext);
-                    foreach (DataRowView d in dataView)
+                    using (TextWriter tw = new StreamWriter(sfd.FileName))
                     {
-                        CollectorDataSet.CT03_ESXIRow esxiRow = (CollectorDataSet.CT03_ESXIRow)d.Row;
-                        if (esxiRow.ESXIHostName.IndexOf(",") != -1)
-                            esxiRow.ESXIHostName = esxiRow.ESXIHostName.Replace(",", " ");
-                        if (esxiRow.username.IndexOf(",") != -1)
-                            esxiRow.username = esxiRow.username.Replace(",", " ");
-                        if (esxiRow.password.IndexOf(",") != -1)
-                            esxiRow.password = esxiRow.password.Replace(",", " ");
-                        if (esxiRow.vendor.IndexOf(",") != -1)
-                            esxiRow.vendor = esxiRow.vendor.Replace(",", " ");
-                        if (esxiRow.model.IndexOf(",") != -1)
-                            esxiRow.model = esxiRow.model.Replace(",", " ");
+                        DataView dataView = new DataView((CollectorDataSet.CT03_ESXIDataTable)ESXIListView.DataContext);
+                        foreach (DataRowView d in dataView)
+                        {
+                            CollectorDataSet.CT03_ESXIRow esxiRow = (CollectorDataSet.CT03_ESXIRow)d.Row;
+                            // Commas become spaces in the file only; the stored row keeps its values.
+                            string sHostName = esxiRow.ESXIHostName, sUserName = esxiRow.username, sPassWord = esxiRow.password, sVendor = esxiRow.vendor, sModel = esxiRow.model;
+                            if (sHostName.IndexOf(",") != -1)
+                                sHostName = sHostName.Replace(",", " ");
+                            if (sUserName.IndexOf(",") != -1)
+                                sUserName = sUserName.Replace(",", " ");
+                            if (sPassWord.IndexOf(",") != -1)
+                                sPassWord = sPassWord.Replace(",", " ");
+                            if (sVendor.IndexOf(",") != -1)
+                                sVendor = sVendor.Replace(",", " ");
+                            if (sModel.IndexOf(",") != -1)
+                                sModel = sModel.Replace(",", " ");
 
-                        tw.WriteLine(esxiRow.ESXIHostName + "," + esxiRow.username + "," + esxiRow.password + "," + esxiRow.vendor + "," + esxiRow.model);
+                            tw.WriteLine(sHostName + "," + sUserName + "," + sPassWord + "," + sVendor + "," + sModel);
+                        }
+                        tw.Close();
                     }
-                    tw.Close();
                 }
                 catch (Exception e)
                 {
@@ -432,13 +440,13 @@ namespace Collector
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId + " | ESXISelectionPage::AddHostButton_Click()");
         
             this.Cursor = Cursors.Wait;
-            if (HostNameTextBox.Text != null)
+            if (HostNameTextBox.Text.Length != 0)
             {
-                if (VendorTextBox.Text == null)
+                if (VendorTextBox.Text.Length == 0)
                 {
                     VendorTextBox.Text = "NotEntered";
                 }
-                if (ModelTextBox.Text == null)
+                if (ModelTextBox.Text.Length == 0)
                 {
                     ModelTextBox.Text = "NotEntered";
                 }
@@ -491,7 +499,6 @@ namespace Collector
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId + " | ESXISelectionPage::ImportButton_Click()");
         
             this.Cursor = Cursors.Wait;
-            ClearHostList();
             ImportServerList();
             this.Cursor = null;
         }
@@ -514,7 +521,16 @@ namespace Collector
             // Save
             if (esxiTableAdapter != null)
             {
-                esxiTableAdapter.Update((CollectorDataSet.CT03_ESXIDataTable)ESXIListView.DataContext);
+                try
+                {
+                    esxiTableAdapter.Update((CollectorDataSet.CT03_ESXIDataTable)ESXIListView.DataContext);
+                }
+                catch (Exception ex)
+                {
+                    // The page stays open with the list, so the user can try again.
+                    MessageBox.Show(ex.Message.ToString(), "Save ESXIHost List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+                    return;
+                }
             }
 
             // Navigate
@@ -531,7 +547,15 @@ namespace Collector
             // Save
             if (esxiTableAdapter != null)
             {
-                esxiTableAdapter.Update((CollectorDataSet.CT03_ESXIDataTable)ESXIListView.DataContext);
+                try
+                {
+                    esxiTableAdapter.Update((CollectorDataSet.CT03_ESXIDataTable)ESXIListView.DataContext);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message.ToString(), "Save ESXIHost List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+                    return;
+                }
             }
 
             // Navigate

@@ -44,9 +44,18 @@ namespace Collector
 					if(client.Connected == true)
 					{				
 						NetworkStream strm		= client.GetStream();
+						int waited				= 0;
 						while(strm.DataAvailable == false)
 						{
+							// a daemon that closes the connection, or sends nothing for
+							// 30 seconds, gives no data
+							if(waited >= 30000 || (client.Client.Poll(0, SelectMode.SelectRead) && client.Available == 0))
+							{
+								exMessage = "No data from " + hostname + ":" + port;
+								return false;
+							}
 							System.Threading.Thread.Sleep(100);
+							waited += 100;
 						}			
 			
 						using(StreamReader sr = new StreamReader(strm))

@@ -319,6 +319,8 @@ namespace Collector
             {
                 using (TextReader textReader = new StreamReader(openFileDialog.FileName))
                 {
+                    // The list is replaced only once the chosen file is open.
+                    ClearHostList();
                     string line = "";
                     while ((line = textReader.ReadLine()) != null)
                     {
@@ -560,10 +562,16 @@ namespace Collector
             
             Cursor = Cursors.Wait;
 
-            // The list is cleared before the file dialog opens, so cancelling the dialog still
-            // leaves every row marked for deletion.
-            ClearHostList();
-            ImportHostList();
+            // ImportHostList clears the list once the chosen file is open, so cancelling the
+            // dialog leaves it as it was.
+            try
+            {
+                ImportHostList();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message.ToString(), "Import Host List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+            }
 
             Cursor = null;
         }
@@ -574,7 +582,14 @@ namespace Collector
 
             Cursor = Cursors.Wait;
 
-            ExportHostList();
+            try
+            {
+                ExportHostList();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message.ToString(), "Export Host List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+            }
 
             Cursor = null;
         }
@@ -587,7 +602,16 @@ namespace Collector
             {
                 // Pushes all pending adds, edits and deletes to the database before leaving the
                 // page; changes made without using Previous or Next are not saved.
-                m_hostTableAdapter.Update((CollectorDataSet.CT02_HostDataTable) this.HostListView.DataContext);
+                try
+                {
+                    m_hostTableAdapter.Update((CollectorDataSet.CT02_HostDataTable) this.HostListView.DataContext);
+                }
+                catch (Exception ex)
+                {
+                    // The page stays open with the list, so the user can try again.
+                    MessageBox.Show(ex.Message.ToString(), "Save Host List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+                    return;
+                }
             }
 
             NavigationService navigationService = NavigationService.GetNavigationService(this);
@@ -600,7 +624,15 @@ namespace Collector
 
             if (m_hostTableAdapter != null)
             {
-                m_hostTableAdapter.Update((CollectorDataSet.CT02_HostDataTable) this.HostListView.DataContext);
+                try
+                {
+                    m_hostTableAdapter.Update((CollectorDataSet.CT02_HostDataTable) this.HostListView.DataContext);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message.ToString(), "Save Host List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+                    return;
+                }
             }
 
             NavigationService navigationService = NavigationService.GetNavigationService(this);

@@ -59,6 +59,8 @@ namespace Collector
                                             winUpgrade.Owner = (Window)this.Parent;
                                             winUpgrade.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                                             winUpgrade.ShowDialog();
+                                            // One dialog, however often the page names the file.
+                                            return;
                                         }
                                     }
                                 }

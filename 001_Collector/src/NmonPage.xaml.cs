@@ -261,8 +261,7 @@ namespace Collector
 
         /// <summary>
         /// Rebuilds the hostname lookup from the text box. Blank lines are skipped, and any line
-        /// without exactly three fields cancels the run. A repeated hostname makes Hashtable.Add
-        /// throw ArgumentException.
+        /// without exactly three fields cancels the run. A repeated hostname keeps its last line.
         /// </summary>
         private bool Verify_HostVendMod()
         {
@@ -278,7 +277,7 @@ namespace Collector
                     x.Hostname = spl[0].Trim(trimChars);
                     x.Vendor = spl[1].Trim(trimChars);
                     x.Model = spl[2].Trim(trimChars);
-                    m_htHVM.Add(x.Hostname, x);
+                    m_htHVM[x.Hostname] = x;
                 }
                 else
                 {
@@ -304,27 +303,29 @@ namespace Collector
                 // Read the file and display it line by line.
                 try
                 {
-                    TextReader tr = new StreamReader(saveFileDialog.FileName);
-                    string line = "";
-
-
-                    while ((line = tr.ReadLine()) != null)
+                    using (TextReader tr = new StreamReader(saveFileDialog.FileName))
                     {
-                        if (line != "")
+                        string line = "";
+
+
+                        while ((line = tr.ReadLine()) != null)
                         {
-                            string[] linepart = line.Split(',');
-                            if (linepart.Length == 3)
+                            if (line != "")
                             {
-                                HostVendMod.AppendText(linepart[0].Trim(trimChars) + "," + linepart[1].Trim(trimChars) + "," + linepart[2].Trim(trimChars) + Environment.NewLine);
-                            }
-                            else
-                            {
-                                MessageBox.Show("Must have Hostname,Vendor,Model COMMA SEPARATED");
-                                return ;
+                                string[] linepart = line.Split(',');
+                                if (linepart.Length == 3)
+                                {
+                                    HostVendMod.AppendText(linepart[0].Trim(trimChars) + "," + linepart[1].Trim(trimChars) + "," + linepart[2].Trim(trimChars) + Environment.NewLine);
+                                }
+                                else
+                                {
+                                    MessageBox.Show("Must have Hostname,Vendor,Model COMMA SEPARATED");
+                                    return ;
+                                }
                             }
                         }
+                        tr.Close();
                     }
-                    tr.Close();
                 }
                 catch (Exception ex)
                 {
@@ -364,6 +365,7 @@ namespace Collector
             {
                 MessageBox.Show("Could not get the new ID, just inserted");
                 MessageBox.Show(ex.Message);
+                return;
             }
             catch (SqlCeException ex)
             {
@@ -405,8 +407,9 @@ namespace Collector
             }
             else
             {
-                YesButton.IsEnabled = true;
-                NoButton.IsEnabled = true;
+                // Yes and No come back only while neither has yet decided the collection.
+                YesButton.IsEnabled = !addedRow && !yes_clicked && !no_clicked;
+                NoButton.IsEnabled = YesButton.IsEnabled;
                 NextButton.IsEnabled = true;
                 PreviousButton.IsEnabled = true;
                 ProcessFilesButton.IsEnabled = true;
@@ -1268,6 +1271,7 @@ namespace Collector
                 catch (Exception)
                 {
                     MessageBox.Show("Could not get minimum performance timestamp");
+                    return 0;
                 }
                 try
                 {
@@ -1276,6 +1280,7 @@ namespace Collector
                 catch (Exception)
                 {
                     MessageBox.Show("Could not get maximum performance timestamp");
+                    return 0;
                 }
 
                 try

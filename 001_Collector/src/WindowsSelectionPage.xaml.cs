@@ -292,6 +292,9 @@ namespace Collector
 				// Create a reader to read input from the file
 				using (TextReader reader = new StreamReader(dialog.FileName))
 				{
+					// The list is replaced only once the chosen file is open
+					ClearComputerList();
+
 					string line = "";
 					while ((line = reader.ReadLine()) != null)
 					{
@@ -374,9 +377,11 @@ namespace Collector
 					// Derive unique os list
 					foreach (SearchResult entry in collection)
 					{
-						// A computer object with no operatingsystem value throws here. That ends
-						// the loop, and the error is shown in a message box.
-						string os = entry.GetDirectoryEntry().Properties["operatingsystem"].Value.ToString();
+						// A computer object with no operatingsystem value matches no filter and
+						// is skipped.
+						object osValue = entry.GetDirectoryEntry().Properties["operatingsystem"].Value;
+						if (osValue == null) continue;
+						string os = osValue.ToString();
 						// The list is kept sorted so that BinarySearch returns a complement of the
 						// insertion point when the name is absent. Example: in [A, C], searching
 						// for B returns -2, and ~(-2) = 1 puts B between A and C. The result holds
@@ -392,9 +397,12 @@ namespace Collector
 					window.InitializeStackPanel(list);
 					if (window.ShowDialog() == true)
 					{
-						// If the dialog is cancelled, the list still holds every OS name found, so
-						// the following update adds every computer returned by the search.
 						window.UpdateList(ref list);
+					}
+					else
+					{
+						// Cancelled: no list, so the computer list is left as it is.
+						list = null;
 					}
 				}
 				catch (Exception Ex)
@@ -408,7 +416,7 @@ namespace Collector
 		{
 			Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | WindowsSelectionPage::UpdateComputerList()");
 
-			if (collection != null)
+			if (collection != null && list != null)
 			{
 				try
 				{
@@ -418,7 +426,9 @@ namespace Collector
 					// Add matching filters to computer list view
 					foreach (SearchResult entry in collection)
 					{
-						string os = entry.GetDirectoryEntry().Properties["operatingsystem"].Value.ToString();
+						object osValue = entry.GetDirectoryEntry().Properties["operatingsystem"].Value;
+						if (osValue == null) continue;
+						string os = osValue.ToString();
 						if (list.Contains(os))
 						{
 							String name = entry.GetDirectoryEntry().Name.ToString();
@@ -588,11 +598,15 @@ namespace Collector
 			// Show progress
 			Cursor = Cursors.Wait;
 
-			// Clear all computers from the list
-			ClearComputerList();
-
-			// Import computers from the computer list
-			ImportComputerList();
+			// Import computers from the computer list, which it clears once the file is open
+			try
+			{
+				ImportComputerList();
+			}
+			catch (Exception Ex)
+			{
+				MessageBox.Show(Ex.Message.ToString(), "Import Computer List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+			}
 
 			// Show progress
 			Cursor = null;
@@ -606,7 +620,14 @@ namespace Collector
 			Cursor = Cursors.Wait;
 
 			// Export computers to the computer list
-			ExportComputerList();
+			try
+			{
+				ExportComputerList();
+			}
+			catch (Exception Ex)
+			{
+				MessageBox.Show(Ex.Message.ToString(), "Export Computer List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+			}
 
 			// Show progress
 			Cursor = null;
@@ -621,7 +642,16 @@ namespace Collector
 			{
 				// Update writes the added, changed and deleted rows back to the local database.
 				// Rows deleted from the list are removed from the store only at this point.
-				m_computerTableAdapter.Update((CollectorDataSet.CT01_ComputerDataTable)ComputerListView.DataContext);
+				try
+				{
+					m_computerTableAdapter.Update((CollectorDataSet.CT01_ComputerDataTable)ComputerListView.DataContext);
+				}
+				catch (Exception Ex)
+				{
+					// The page stays open with the list, so the user can try again.
+					MessageBox.Show(Ex.Message.ToString(), "Save Computer List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+					return;
+				}
 			}
 
 			// jump to previous page
@@ -636,7 +666,15 @@ namespace Collector
 			// Save database changes
 			if (m_computerTableAdapter != null)
 			{
-				m_computerTableAdapter.Update((CollectorDataSet.CT01_ComputerDataTable)ComputerListView.DataContext);
+				try
+				{
+					m_computerTableAdapter.Update((CollectorDataSet.CT01_ComputerDataTable)ComputerListView.DataContext);
+				}
+				catch (Exception Ex)
+				{
+					MessageBox.Show(Ex.Message.ToString(), "Save Computer List", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
+					return;
+				}
 			}
 
 			// Jump to next page

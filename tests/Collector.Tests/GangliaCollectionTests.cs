@@ -98,7 +98,7 @@ namespace Collector.Tests
         }
 
         [Fact]
-        public void PortWithoutListenerFails()
+        public void PortWithoutListenerOrDataFails()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -108,6 +108,17 @@ namespace Collector.Tests
             GangliaConnect connect = new GangliaConnect("127.0.0.1", port);
             Assert.False(connect.Connect());
             Assert.False(string.IsNullOrEmpty(connect.exMessage));
+
+            // A daemon that accepts, then closes without sending.
+            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task.Run(() => listener.AcceptTcpClient().Close());
+            connect = new GangliaConnect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            Task<bool> connecting = Task.Run(() => connect.Connect());
+            Assert.True(connecting.Wait(10000));
+            Assert.False(connecting.Result);
+            Assert.False(string.IsNullOrEmpty(connect.exMessage));
+            listener.Stop();
         }
     }
 }
