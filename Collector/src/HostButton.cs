@@ -297,14 +297,14 @@ namespace Collector
                 // what get stored.
                 ConvertSolarisNodes(PerfXML);
 
-                XmlNodeList readers = PerfXML.GetElementsByTagName("cpu_user");
-                XmlNodeList writers = PerfXML.GetElementsByTagName("cpu_system");
+                XmlNodeList cpuUser = PerfXML.GetElementsByTagName("cpu_user");
+                XmlNodeList cpuSystem = PerfXML.GetElementsByTagName("cpu_system");
 
                 // Busy figure is user plus system CPU from the first entry, truncated by the cast
                 // to short, e.g. 12.7 + 3.6 = 16.3 gives 16.
-                if (readers.Count > 0 && writers.Count > 0)
+                if (cpuUser.Count > 0 && cpuSystem.Count > 0)
                 {
-                    m_nCpuBusy = (short)(Convert.ToDouble(readers[0].InnerText) + Convert.ToDouble(writers[0].InnerText));
+                    m_nCpuBusy = (short)(Convert.ToDouble(cpuUser[0].InnerText) + Convert.ToDouble(cpuSystem[0].InnerText));
                 }
 
                 XmlTextReader Reader = new XmlTextReader(new StringReader(PerfXML.OuterXml));
