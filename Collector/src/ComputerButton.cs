@@ -2861,7 +2861,7 @@ namespace Collector
                     sWin32_Property         = objMgmt[sProperty].ToString();
                     // Convert.ToInt16 throws an OverflowException for values outside −32,768 to
                     // 32,767, which turns them into 0 here.
-                    nWin32_Property         = (Int16)Convert.ToInt16(sWin32_Property);
+                    nWin32_Property         = Convert.ToInt16(sWin32_Property);
                 }
             }
             #region ExceptionHandling
@@ -2884,7 +2884,7 @@ namespace Collector
                 if (objMgmt[sProperty] != null)
                 {
                     sWin32_Property         = objMgmt[sProperty].ToString();
-                    lWin32_Property         = (Int32)Convert.ToInt32(sWin32_Property);
+                    lWin32_Property         = Convert.ToInt32(sWin32_Property);
                 }
             }
             #region ExceptionHandling
@@ -2907,7 +2907,7 @@ namespace Collector
                 if (objMgmt[sProperty] != null)
                 {
                     sWin32_Property         = objMgmt[sProperty].ToString();
-                    lWin32_Property         = (Int64)Convert.ToInt64(sWin32_Property);
+                    lWin32_Property         = Convert.ToInt64(sWin32_Property);
                 }
             }
             #region ExceptionHandling
@@ -2930,7 +2930,7 @@ namespace Collector
                 if (objMgmt[sProperty] != null)
                 {
                     sWin32_Property         = objMgmt[sProperty].ToString();
-                    nWin32_Property         = (UInt16)Convert.ToUInt16(sWin32_Property);
+                    nWin32_Property         = Convert.ToUInt16(sWin32_Property);
                 }
             }
             #region ExceptionHandling
@@ -2953,7 +2953,7 @@ namespace Collector
                 if (objMgmt[sProperty] != null)
                 {
                     sWin32_Property         = objMgmt[sProperty].ToString();
-                    lWin32_Property         = (UInt32)Convert.ToUInt32(sWin32_Property);
+                    lWin32_Property         = Convert.ToUInt32(sWin32_Property);
                 }
             }
             #region ExceptionHandling
@@ -2980,7 +2980,7 @@ namespace Collector
                 if (objMgmt[sProperty] != null)
                 {
                     sWin32_Property         = objMgmt[sProperty].ToString();
-                    lWin32_Property         = (UInt64)Convert.ToUInt64(sWin32_Property);
+                    lWin32_Property         = Convert.ToUInt64(sWin32_Property);
                 }
             }
             #region ExceptionHandling
