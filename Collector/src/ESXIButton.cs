@@ -31,7 +31,7 @@ namespace Collector
         private VimApi.ServiceContent sic;
         private VimApi.ManagedObjectReference perfMgr;
         private VimApi.ManagedObjectReference hostmor;
-        private ESXIConnect gc;
+        private ESXIConnect connect;
         // Each button keeps its own host and performance values.
         private hostColumns hostRow;
         private perfColumns perfRow;
@@ -188,9 +188,9 @@ namespace Collector
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | ESXIButton::GetESXIData()");
 
             //connect to the endpoint provided
-            gc = new ESXIConnect(m_sHostName, m_sUserName, m_sPassWord);
+            connect = new ESXIConnect(m_sHostName, m_sUserName, m_sPassWord);
 
-            if (gc.cb.connect())
+            if (connect.cb.connect())
             {
                 // The session is closed on every way out, so a failed pass leaves none open.
                 try
@@ -206,15 +206,15 @@ namespace Collector
                             break;
                     }
 
-                    service = this.gc.cb.getConnection()._service;
-                    sic = this.gc.cb.getConnection()._sic;
+                    service = this.connect.cb.getConnection()._service;
+                    sic = this.connect.cb.getConnection()._sic;
 
                     //get data from the HostSystem such as its name, which is either the IP, or hostname
                     perfMgr = sic.perfManager;
                     string hostname = null;
                     // Takes the first HostSystem under the root. A connection to a single host exposes
                     // one.
-                    hostmor = this.gc.cb.getServiceUtil().GetFirstDecendentMoRef(null, "HostSystem");
+                    hostmor = this.connect.cb.getServiceUtil().GetFirstDecendentMoRef(null, "HostSystem");
                     if (hostmor == null)
                     {
                         m_sLastError = "In GetESXIData, ESXIHost " + hostname + " not found";
@@ -225,8 +225,7 @@ namespace Collector
                     // Only get host data if on first pass
                     if (m_bFirstPass)
                     {
-                        int read = 15;
-                        string[] props = new string[read];
+                        string[] props = new string[15];
                         props[0] = "hardware.systemInfo.vendor";
                         props[1] = "config.product.apiType";
                         props[2] = "summary.config.name";
@@ -242,13 +241,13 @@ namespace Collector
                         props[12] = "summary.hardware.numNics";
                         props[13] = "config.dateTimeInfo.timeZone.description";
                         props[14] = "config.dateTimeInfo.timeZone.gmtOffset";
-                        for (int i = 0; i < read; i++)
+                        for (int i = 0; i < props.Length; i++)
                         {
                             try
                             {
                                 // Each property is fetched on its own so a failure can be reported
                                 // with its index. Any failure abandons the whole first pass.
-                                VimApi.ObjectContent[] hostps = this.gc.cb.getServiceUtil().GetObjectProperties(null, hostmor, new string[] { props[i] });
+                                VimApi.ObjectContent[] hostps = this.connect.cb.getServiceUtil().GetObjectProperties(null, hostmor, new string[] { props[i] });
                                 VimApi.ObjectContent p = hostps[0];
                                 VimApi.DynamicProperty[] dps = p.propSet;
                                 // The property names are tested by suffix, so order matters. For
@@ -413,7 +412,7 @@ namespace Collector
                 finally
                 {
                     //disconnect from the host
-                    gc.cb.disConnect();
+                    connect.cb.disConnect();
                 }
             }
             return false;
@@ -422,12 +421,12 @@ namespace Collector
         private void getPerf()
         {
             //Get the Available Performance Metrics of the Host System and store it in qas
-            VimApi.PerfCounterInfo[] perfCounters = (VimApi.PerfCounterInfo[])gc.cb.getServiceUtil().GetDynamicProperty(perfMgr, "perfCounter");
+            VimApi.PerfCounterInfo[] perfCounters = (VimApi.PerfCounterInfo[])connect.cb.getServiceUtil().GetDynamicProperty(perfMgr, "perfCounter");
             DateTime endTime = DateTime.Now;
             DateTime beginTime = endTime.AddMinutes(-(5));
             // Lists the metrics available in the last five minutes at interval 20. The server-side
             // cut-off is why the window ends at DateTime.Now.
-            VimApi.PerfMetricId[] qas = gc.cb.getConnection()._service.QueryAvailablePerfMetric(perfMgr, hostmor, beginTime, false, endTime, false, 20, true);
+            VimApi.PerfMetricId[] qas = connect.cb.getConnection()._service.QueryAvailablePerfMetric(perfMgr, hostmor, beginTime, false, endTime, false, 20, true);
             ArrayList mMetrics = new ArrayList();
             Hashtable counters = new Hashtable();
             int metricCount = 0;
@@ -538,7 +537,7 @@ namespace Collector
             qs.intervalId = summary.refreshRate;
             qs.intervalIdSpecified = true;
             VimApi.PerfQuerySpec[] qSpecs = new VimApi.PerfQuerySpec[] { qs };
-            VimApi.PerfEntityMetricBase[] pValues = this.gc.cb.getConnection()._service.QueryPerf(pmRef, qSpecs);
+            VimApi.PerfEntityMetricBase[] pValues = this.connect.cb.getConnection()._service.QueryPerf(pmRef, qSpecs);
 
             if (pValues != null)
             {
@@ -557,7 +556,7 @@ namespace Collector
                 {
                     VimApi.PerfCounterInfo info = (VimApi.PerfCounterInfo)counters[vs[j].id.counterId];
                     // Only integer series are averaged, and only for counters kept in getPerf.
-                    if (info != null && ((Object)vs[j]).GetType().Name.Equals("PerfMetricIntSeries"))
+                    if (info != null && vs[j].GetType().Name.Equals("PerfMetricIntSeries"))
                     {
                         VimApi.PerfMetricIntSeries val = (VimApi.PerfMetricIntSeries)vs[j];
                         long[] longs = val.value;
@@ -565,8 +564,8 @@ namespace Collector
 
                         // Counters are matched by their description text. A host whose
                         // descriptions differ leaves that field at its earlier value.
-                        if (((VimApi.Description)info.nameInfo).summary.StartsWith("CPU usage, as measured in megahertz") ||
-                            ((VimApi.Description)info.nameInfo).summary.StartsWith("CPU usage in megahertz during the interval"))
+                        if (info.nameInfo.summary.StartsWith("CPU usage, as measured in megahertz") ||
+                            info.nameInfo.summary.StartsWith("CPU usage in megahertz during the interval"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -579,7 +578,7 @@ namespace Collector
                             }
                             perfRow.cpuUsagePCT = (sum / len);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Memory usage as percentage"))
+                        else if (info.nameInfo.summary.StartsWith("Memory usage as percentage"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -590,7 +589,7 @@ namespace Collector
                             }
                             perfRow.memUsagePCT = (sum / len);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Average rate at which data was received"))
+                        else if (info.nameInfo.summary.StartsWith("Average rate at which data was received"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -599,7 +598,7 @@ namespace Collector
                             }
                             perfRow.dataRecvKBS = (sum / len);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Rate at which memory is being swapped from active memory"))
+                        else if (info.nameInfo.summary.StartsWith("Rate at which memory is being swapped from active memory"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -608,7 +607,7 @@ namespace Collector
                             }
                             perfRow.memOswapKBPS = (sum / len);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Aggregated disk I/O rate"))
+                        else if (info.nameInfo.summary.StartsWith("Aggregated disk I/O rate"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -617,7 +616,7 @@ namespace Collector
                             }
                             perfRow.dskRateKBPS = (sum / len);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Average rate at which data was transmitted"))
+                        else if (info.nameInfo.summary.StartsWith("Average rate at which data was transmitted"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -626,7 +625,7 @@ namespace Collector
                             }
                             perfRow.dataTransKBS = (sum / len);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Number of disk reads"))
+                        else if (info.nameInfo.summary.StartsWith("Number of disk reads"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -638,7 +637,7 @@ namespace Collector
                             // samples.
                             perfRow.dskReadPS = (sum / secsInSpan);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Number of disk writes"))
+                        else if (info.nameInfo.summary.StartsWith("Number of disk writes"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
@@ -648,7 +647,7 @@ namespace Collector
                             // Same as reads: total writes over the span in seconds.
                             perfRow.dskWritPS = (sum / secsInSpan);
                         }
-                        else if (((VimApi.Description)info.nameInfo).summary.StartsWith("Rate at which memory is swapped from disk"))
+                        else if (info.nameInfo.summary.StartsWith("Rate at which memory is swapped from disk"))
                         {
                             double sum = 0;
                             for (int k = 0; k < len; k++)
