@@ -413,13 +413,10 @@ namespace Collector
             Trace.WriteLine("Thread ID: " + Thread.CurrentThread.ManagedThreadId.ToString() + " | ComputerButton::Execute()");
 
             WaitHandle[]    thisWaitHandles = new WaitHandle[3];
-            int             iForLoopStart;
             
             thisWaitHandles[0] = m_hEventKillThread;
             thisWaitHandles[1] = m_hEventUpdateCollection;
             thisWaitHandles[2] = m_hEventGetStatistics;
-
-            iForLoopStart       =   0;
 
             /* Watch for the SetEvent() method to be called by calling thread. */
             while (true)
@@ -430,10 +427,9 @@ namespace Collector
                 int iEvent  =   WaitHandle.WaitAny(thisWaitHandles, 200);
                 if (WaitHandle.WaitTimeout != iEvent)
                 {
-                    // iForLoopStart is 0, the index of m_hEventKillThread, so this is the exit
-                    // path. Moving the kill handle to another slot in the array would break
-                    // shutdown.
-                    if (iEvent == iForLoopStart)
+                    // 0 is the index of m_hEventKillThread, so this is the exit path. Moving
+                    // the kill handle to another slot in the array would break shutdown.
+                    if (iEvent == 0)
                     {
                         break;
                     }
