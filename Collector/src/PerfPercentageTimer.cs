@@ -14,7 +14,7 @@ namespace Collector
             UInt64 ullPercentTimeBaseDelta = 0;
             double dblResult = 0;
             
-            Int16 dblReturn = 0;
+            Int16 nReturn = 0;
     
             if (ulPercentTime >= m_ulPercentTime) 
                 ullPercentTimeDelta = ulPercentTime - m_ulPercentTime;
@@ -33,17 +33,17 @@ namespace Collector
 
             try
             {
-                dblReturn = (Int16)dblResult;
+                nReturn = (Int16)dblResult;
             }
             catch(System.OverflowException)
             {
                 //swallow this error
             }
 
-            if (dblReturn > 100) 
-                dblReturn = 0;
+            if (nReturn > 100) 
+                nReturn = 0;
 
-            return dblReturn;
+            return nReturn;
         }
     }
 }
