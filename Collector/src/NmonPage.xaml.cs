@@ -215,11 +215,11 @@ namespace Collector
                     SqlCeWrapper.CreateCollectionRecord();
                     m_lCollectionID = SqlCeWrapper.GetCollectionID();
                     addedRow = true;
-                    AppendTextBox2("There are no existing collections to add nmon data to.  A new entry has been added" + Environment.NewLine);
-                    AppendTextBox2("Please go to the next section." + Environment.NewLine);
+                    AppendStatus("There are no existing collections to add nmon data to.  A new entry has been added" + Environment.NewLine);
+                    AppendStatus("Please go to the next section." + Environment.NewLine);
                     YesButton.IsEnabled = false;
                     NoButton.IsEnabled = false;
-                    GotDir.Focus();
+                    DirectoryTextBox.Focus();
                 }
                 else
                 {
@@ -227,8 +227,8 @@ namespace Collector
                     start = SqlCeWrapper.GetStartTime(oid);
                     end = SqlCeWrapper.GetEndTime(oid);
                     comment = SqlCeWrapper.GetNotes(oid);
-                    AppendTextBox2("The most recent data collection in the system has start and end times: " + start + " and " + end + Environment.NewLine);
-                    AppendTextBox2("If these times approximately overlap the nmon execution time, click yes. Otherwise, click No" + Environment.NewLine);
+                    AppendStatus("The most recent data collection in the system has start and end times: " + start + " and " + end + Environment.NewLine);
+                    AppendStatus("If these times approximately overlap the nmon execution time, click yes. Otherwise, click No" + Environment.NewLine);
                     yes_clicked = false;
                     no_clicked = false;
                     // Processing stays disabled until Yes or No decides which collection the data
@@ -243,18 +243,18 @@ namespace Collector
             }
             Trace.WriteLine("Thread ID: " + System.Threading.Thread.CurrentThread.ManagedThreadId + " | NmonPage::Page_Loaded()");
         }
-        private void GotTZ_TextChanged(object sender, TextChangedEventArgs e)
+        private void TimeZoneTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            m_sTimeZone = m_sTypedTimeZone = GotTZ.Text;
+            m_sTimeZone = m_sTypedTimeZone = TimeZoneTextBox.Text;
         }
 
-        private void GotDir_TextChanged(object sender, TextChangedEventArgs e)
+        private void DirectoryTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            nmonDir = GotDir.Text;
+            nmonDir = DirectoryTextBox.Text;
             if (!addedRow && !yes_clicked && !no_clicked)
             {
-                AppendTextBox2(" There were collection rows, but it appears that neither the Yes button nor the No button was clicked");
-                AppendTextBox2(" Please click Yes or No ") ;
+                AppendStatus(" There were collection rows, but it appears that neither the Yes button nor the No button was clicked");
+                AppendStatus(" Please click Yes or No ") ;
             }
         }
 
@@ -290,12 +290,12 @@ namespace Collector
         }
         private void Import_click(object sender, RoutedEventArgs e)
         {
-            OpenFileDialog saveFileDialog = new OpenFileDialog();
-            saveFileDialog.Title = "Import Host,Vendor,Model List";
-            saveFileDialog.FileName = "hvmlist.txt";
-            saveFileDialog.DefaultExt = ".txt";
-            saveFileDialog.Filter = "Text File (.txt)|*.txt";
-            Nullable<bool> result = saveFileDialog.ShowDialog();
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Title = "Import Host,Vendor,Model List";
+            openFileDialog.FileName = "hvmlist.txt";
+            openFileDialog.DefaultExt = ".txt";
+            openFileDialog.Filter = "Text File (.txt)|*.txt";
+            Nullable<bool> result = openFileDialog.ShowDialog();
             char[] trimChars = new char[] { '"', '\t', ' ' };
 
             if (result == true)
@@ -303,7 +303,7 @@ namespace Collector
                 // Read the file and display it line by line.
                 try
                 {
-                    using (TextReader tr = new StreamReader(saveFileDialog.FileName))
+                    using (TextReader tr = new StreamReader(openFileDialog.FileName))
                     {
                         string line = "";
 
@@ -340,7 +340,7 @@ namespace Collector
             if (fbd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 nmonDir = fbd.SelectedPath;
-                GotDir.Text = nmonDir;
+                DirectoryTextBox.Text = nmonDir;
             }
         }
         private void Yes_Click(object sender, RoutedEventArgs e)
@@ -351,7 +351,7 @@ namespace Collector
             YesButton.IsEnabled = false;
             ProcessFilesButton.IsEnabled = true;
             yes_clicked = true;
-            GotDir.Focus ();
+            DirectoryTextBox.Focus ();
         }
         private void No_Click(object sender, RoutedEventArgs e)
         {
@@ -373,14 +373,14 @@ namespace Collector
                 return;
             }
             addedRow = true;
-            AppendTextBox2("A new collection entry has been created for the nmon data. Please go to the next section." + Environment.NewLine);
+            AppendStatus("A new collection entry has been created for the nmon data. Please go to the next section." + Environment.NewLine);
             YesButton.IsEnabled = false;
             ProcessFilesButton.IsEnabled = true;
             NoButton.IsEnabled = false;
             no_clicked = true;
             // The new collection needs its own copy of the contact row.
             TransferContactInfo();
-            GotDir.Focus();
+            DirectoryTextBox.Focus();
         }
 
 
@@ -396,8 +396,8 @@ namespace Collector
             PreviousButton.IsEnabled = false;
             ProcessFilesButton.IsEnabled = false;
 
-            TextBox2.SelectAll();
-            TextBox2.Clear();
+            StatusTextBox.SelectAll();
+            StatusTextBox.Clear();
             if (Verify_HostVendMod())
             {
                 // Files are parsed on a separate thread so the page stays responsive. All UI
@@ -425,8 +425,8 @@ namespace Collector
             {
                 if (numFiles > 0)
                 {
-                    AppendTextBox2(" " + numFiles + " nmon files successfully processed" + Environment.NewLine);
-                    AppendTextBox2(" Processing complete, please click Previous, then Next, to go to the Submission Page");
+                    AppendStatus(" " + numFiles + " nmon files successfully processed" + Environment.NewLine);
+                    AppendStatus(" Processing complete, please click Previous, then Next, to go to the Submission Page");
                }
                 ProcessFilesButton.IsEnabled = false;
                 NextButton.IsEnabled = true;
@@ -439,12 +439,12 @@ namespace Collector
         /// Queued to the dispatcher, so it may be called from the worker thread. Messages appear in
         /// the order they were queued.
         /// </summary>
-        private void AppendTextBox2(string s)
+        private void AppendStatus(string s)
         {
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new System.Threading.SendOrPostCallback(delegate(object arg)
             {
-                TextBox2.AppendText(s);
-                TextBox2.ScrollToEnd();
+                StatusTextBox.AppendText(s);
+                StatusTextBox.ScrollToEnd();
 
             }), null);
         }
@@ -452,7 +452,7 @@ namespace Collector
         private void ProcessFiles()
         {
             int processedCount = ProcessNMONFiles();
-            AppendTextBox2("Flushing to disk.");
+            AppendStatus("Flushing to disk.");
             Finish(processedCount);
         }
         //**************
@@ -489,7 +489,7 @@ namespace Collector
             }
             catch (System.ArgumentException ex)
             {
-                AppendTextBox2("\n Please enter a complete directory path to .nmon files \n");
+                AppendStatus("\n Please enter a complete directory path to .nmon files \n");
                 MessageBox.Show(ex.Message);
                 return 0;
             }
@@ -501,13 +501,13 @@ namespace Collector
             //make sure the directory has .nmon file 
             if (filePaths.Length < 1)
             {
-                AppendTextBox2("\n No .nmon files in directory " + nmonDir + Environment.NewLine);
+                AppendStatus("\n No .nmon files in directory " + nmonDir + Environment.NewLine);
                 return 0;
             }
             for (int j = 0; j < filePaths.Length; j++) //for each .nmon file
             {
-                AppendTextBox2("Processing: " + filePaths[j]);
-                AppendTextBox2(Environment.NewLine);
+                AppendStatus("Processing: " + filePaths[j]);
+                AppendStatus(Environment.NewLine);
                 IsAIX = false;
                 IsJazz = false;
                 //get the time zone for adjusting file timestamps, if not found assume EST
@@ -1005,7 +1005,7 @@ namespace Collector
                                     m_sTimeZone = m_sTypedTimeZone;
                                     if (String.IsNullOrEmpty(m_sTimeZone))
                                     {
-                                        AppendTextBox2("Current file is Linux, but no timezone was entered, defaulting to EST");
+                                        AppendStatus("Current file is Linux, but no timezone was entered, defaulting to EST");
                                         m_sTimeZone = "EST";
                                     }
                                     cur_host.timezone = m_sTimeZone.Length > 5 ? m_sTimeZone.Substring(0, 5) : m_sTimeZone;
@@ -1070,18 +1070,18 @@ namespace Collector
                                         }
                                         catch (SqlCeException ex2)
                                         {
-                                            AppendTextBox2(" Error in Collection delete, after error in nmonHost insert \n");
+                                            AppendStatus(" Error in Collection delete, after error in nmonHost insert \n");
                                             MessageBox.Show(ex2.Message);
                                         }
                                     }
-                                    AppendTextBox2("\nError inserting into host table \n");
-                                    AppendTextBox2("Possible reprocessing of the above listed nmon file \n");
-                                    AppendTextBox2("SQLError message " + ex1.Message);
+                                    AppendStatus("\nError inserting into host table \n");
+                                    AppendStatus("Possible reprocessing of the above listed nmon file \n");
+                                    AppendStatus("SQLError message " + ex1.Message);
                                     return 0;
                                 }
                                 catch (Exception ex)
                                 {
-                                    AppendTextBox2(" Error Inserting Into Host Table " + Environment.NewLine);
+                                    AppendStatus(" Error Inserting Into Host Table " + Environment.NewLine);
                                     MessageBox.Show(ex.Message);
                                     return 0;
                                 }
@@ -1110,9 +1110,9 @@ namespace Collector
                                 }
                                 catch (SqlCeException ex)
                                 {
-                                    AppendTextBox2("\nError inserting into performance table " + Environment.NewLine);
-                                    AppendTextBox2("Possible reprocessing of the above listed nmon file \n");
-                                    AppendTextBox2(ex.Message);
+                                    AppendStatus("\nError inserting into performance table " + Environment.NewLine);
+                                    AppendStatus("Possible reprocessing of the above listed nmon file \n");
+                                    AppendStatus(ex.Message);
                                     return 0;
                                 }
                                 //prepare to read the next performance section
@@ -1254,8 +1254,8 @@ namespace Collector
                     }
                     catch (SqlCeException)
                     {
-                        AppendTextBox2("\nError inserting into performance table " + Environment.NewLine);
-                        AppendTextBox2("Possible reprocessing of the above listed nmon file \n");
+                        AppendStatus("\nError inserting into performance table " + Environment.NewLine);
+                        AppendStatus("Possible reprocessing of the above listed nmon file \n");
                         return 0;
                     }
                 }//the using block
@@ -1290,7 +1290,7 @@ namespace Collector
                 catch (SqlCeException ex)
                 {
                     MessageBox.Show(ex.Message);
-                    AppendTextBox2(" Update of collection row failed, at end of run" + Environment.NewLine);
+                    AppendStatus(" Update of collection row failed, at end of run" + Environment.NewLine);
                     return 0;
                 }
             }
