@@ -475,7 +475,7 @@ namespace Collector
             long idlenew = 0;
             bool firstSection = true;
             bool firstIP = true;
-            bool IsAIX = false, IsJazz = false;
+            bool IsAIX = false, IsLinux = false;
             // When neither Yes nor No was clicked, this page created the collection in
             // Page_Loaded. Contact details are copied here, once per run.
             if (!no_clicked && !yes_clicked)
@@ -509,7 +509,7 @@ namespace Collector
                 AppendStatus("Processing: " + filePaths[j]);
                 AppendStatus(Environment.NewLine);
                 IsAIX = false;
-                IsJazz = false;
+                IsLinux = false;
                 //get the time zone for adjusting file timestamps, if not found assume EST
                 if (m_sTimeZone == null) m_sTimeZone = "EST";
                 //Set up to read through the nmon file
@@ -587,7 +587,7 @@ namespace Collector
                             else if (section_type == "OS")
                             {
                                 cur_host.OS = subsec_type + " " + parts[3];
-                                IsJazz = true;
+                                IsLinux = true;
                             }
                             else if (section_type == "time")
                             {
@@ -768,7 +768,7 @@ namespace Collector
                                     }
                                 }
                             }
-                            else if (IsJazz && parts.Length > 3)
+                            else if (IsLinux && parts.Length > 3)
                             {
                                 if (subsec_type == "/proc/cpuinfo")
                                 {
@@ -990,7 +990,7 @@ namespace Collector
                                 // A file that showed neither an AIX nor an OS line by its first
                                 // ZZZZ is abandoned at this point. Its samples are not read, but
                                 // the final flush below still runs.
-                                if (!IsJazz && !IsAIX)
+                                if (!IsLinux && !IsAIX)
                                 {
                                     MessageBox.Show("File " + filePaths[j] + " Is Neither AIX nor Linux, File cannot be processed");
                                     break;
@@ -1206,7 +1206,7 @@ namespace Collector
                                     cur_sample.LPARpoolIdle = Convert.ToSingle(parts[8].Trim(trimChars));
                                     cur_sample.LPARpoolCPUs = parts[5].Trim(trimChars);
                                 }
-                                else if (IsJazz)
+                                else if (IsLinux)
                                 {
                                     cur_sample.LPARphysCPU = subsec_type.Trim(trimChars);
                                     cur_sample.LPARcapped = parts[3].Trim(trimChars);
